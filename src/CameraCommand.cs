@@ -269,8 +269,8 @@ public class CameraCommand : MonoBehaviour
         softF.LockCamera(false);
         softF.minFov = origMinFov;
         softF.maxFov = origMaxFov;
-        // Marks a reset as done, so the next activation with ResetAfterSeconds takes the cancel
-        // branch instead of scheduling.
-        resetting = true;
+        // No reset is pending any more, so the next activation with ResetAfterSeconds schedules
+        // a fresh one.
+        resetting = false;
     }
 }

@@ -30,6 +30,26 @@ public class TutorialController : MonoBehaviour {
 	private int j;
 	private int t;
 	
+	// sizes the arrays, then reads each tutorial and loads its page images
+	void Start () {
+		num_tutorials = TutorialID.Length;
+		num_pages = new int[num_tutorials];
+		m_text = new string[num_tutorials,max_pages];
+		m_image = new string[num_tutorials,max_pages];
+		tutImages = new Sprite[num_tutorials,max_pages];
+		
+		loadXMLFromAssets ();
+		for (i=0;i<num_tutorials;i++){
+			readXml(TutorialID[i],i);
+		}
+		
+		for (i=0;i<num_tutorials;i++){
+			for (j=0;j<num_pages[i];j++){
+				tutImages[i,j] = Resources.Load<Sprite>("Tutorial/" + m_image[i,j]);
+			}
+		}
+	}
+	
 	// finds a single tutorial by checking the tutorial ID in the TutorialID array
 	public int FindTutorial (string t) {
 		int found = -1;

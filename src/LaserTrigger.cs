@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// a laser trigger whose timer a cinematic can cancel
+public class LaserTrigger : MonoBehaviour {
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// marks a platform's object
+public class objectTest : MonoBehaviour {
+}
