@@ -82,7 +82,7 @@ namespace UnityEngine
         internal static void Reset() { touching.Clear(); }
 
         // Moves the bodies, then sends enter and exit messages for the pairs of boxes that began or ended
-        // overlapping, where one side has a Rigidbody.
+        // overlapping, where one side has a Rigidbody and the two are not parts of the same one.
         internal static void Step()
         {
             foreach (var body in Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Rigidbody>().ToList())
@@ -97,7 +97,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider a = colliders[i], b = colliders[j];
-                    if ((Body(a) != null || Body(b) != null) && Overlap(a, b)) now.Add((a, b));
+                    Rigidbody bodyA = Body(a), bodyB = Body(b);
+                    if ((bodyA != null || bodyB != null) && bodyA != bodyB && Overlap(a, b)) now.Add((a, b));
                 }
             foreach (var pair in now.Where(p => !touching.Contains(p)).ToList()) Report(pair, "Enter");
             foreach (var pair in touching.Where(p => !now.Contains(p)).ToList()) Report(pair, "Exit");
