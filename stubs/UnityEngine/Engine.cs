@@ -68,8 +68,7 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (var o in objects) o.destroyed = true;
-            objects.Clear();
+            foreach (var o in objects.ToList()) Remove(o);
             scripts.Clear();
             invokes.Clear();
             coroutines.Clear();
