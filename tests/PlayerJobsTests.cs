@@ -264,11 +264,16 @@ public class PlayerJobsTests : EngineTest
         UITrackPanel a = Add<UITrackPanel>("a"), b = Add<UITrackPanel>("b");
         Engine.Frame();
         tips.ShowTip("move", a.gameObject, true);
+        Engine.Frame();
         Assert.Equal("Tap the floor to walk there.", hud.tipText.text);
         Assert.Equal("tut_move", hud.tipIcon.sprite.name);
         Assert.True(hud.tipBox.activeSelf && a.shown && a.onTop);
+        tips.ShowTip("elevator", a.gameObject, true);
+        Engine.Frame();
+        Assert.True(a.shown);
         tips.ShowTip("shield", b.gameObject, false);
         tips.ShowTip("nope", a.gameObject, true);
+        Engine.Frame();
         Assert.Equal("Your shield drains near electricity.", hud.tipText.text);
         Assert.True(b.shown && !a.shown);
         tips.HideTip();
