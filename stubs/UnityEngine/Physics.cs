@@ -71,7 +71,7 @@ namespace UnityEngine
     {
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        static IEnumerable<Collider> Live(int layerMask)
+        static List<Collider> Live(int layerMask)
         {
             return Engine.objects.SelectMany(o => o.components).OfType<Collider>()
                 .Where(c => c.Live && (layerMask & (1 << c.gameObject.layer)) != 0).ToList();
@@ -91,15 +91,13 @@ namespace UnityEngine
                 else if (!body.isKinematic) body.position += body.velocity * Time.fixedDeltaTime;
                 body.target = null;
             }
-            var colliders = Live(~0).ToList();
+            var colliders = Live(~0);
+            var bodies = colliders.Select(Body).ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
-                {
-                    Collider a = colliders[i], b = colliders[j];
-                    Rigidbody bodyA = Body(a), bodyB = Body(b);
-                    if ((bodyA != null || bodyB != null) && bodyA != bodyB && Overlap(a, b)) now.Add((a, b));
-                }
+                    if ((bodies[i] != null || bodies[j] != null) && bodies[i] != bodies[j] && Overlap(colliders[i], colliders[j]))
+                        now.Add((colliders[i], colliders[j]));
             foreach (var pair in now.Where(p => !touching.Contains(p)).ToList()) Report(pair, "Enter");
             foreach (var pair in touching.Where(p => !now.Contains(p)).ToList()) Report(pair, "Exit");
             touching = now;
