@@ -83,7 +83,7 @@ public class EnergyMeter : MonoBehaviour {
 			}
 		}
 		if (boostValue > 0.0f) {
-			if (shieldCurrentEnergy <= 0f && pShield.gameObject.activeInHierarchy) {
+			if (shieldCurrentEnergy > 0f && pShield.gameObject.activeInHierarchy) {
 				pShield.StartCoroutine("ShieldActivate");
 			}
 		}	

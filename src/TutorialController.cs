@@ -75,10 +75,9 @@ public class TutorialController : MonoBehaviour {
 		XmlNodeList wordOutput,sentenceOutput;
 			
 		// save the number of images found in the current tutorial
+		t = 0;
 		foreach (XmlElement item in xmlDoc.SelectNodes(XPath)){	
 			wordOutput = item.SelectNodes("Image");
-			// t keeps the count from the last matching tutorial, or its earlier value if none
-			// matches.
 			t = wordOutput.Count;
 		}
 		// save found data from xml into the text and image arrays

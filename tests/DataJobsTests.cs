@@ -131,10 +131,11 @@ public class DataJobsTests : EngineTest, System.IDisposable
     public void TutorialControllerReadsPagesOfEachTutorial()
     {
         var tut = Add<TutorialController>("tutorials");
-        tut.TutorialID = new[] { "basics", "gravgun" };
+        tut.TutorialID = new[] { "basics", "gravgun", "quiz" };
         tut.textXml = Resources.Load<TextAsset>("tutorialsEN");
         Engine.Frame();
-        Assert.Equal(new[] { 2, 1 }, tut.num_pages);
+        Assert.Equal(new[] { 2, 1, 0 }, tut.num_pages);
+        Assert.Equal(3, tut.num_images);
         Assert.Equal("tut_elevator", tut.m_image[0, 1]);
         Assert.Equal("Hold on an object to lift it with the gravity gun.", tut.m_text[1, 0]);
         Assert.Equal("tut_gravgun", tut.tutImages[1, 0].name);

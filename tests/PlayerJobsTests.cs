@@ -244,6 +244,11 @@ public class PlayerJobsTests : EngineTest
         Engine.Frame();
         Assert.Equal(0f, meter.shieldCurrentEnergy);
         Assert.False(shieldObj.activeSelf);
+        meter.boostValue = 40;
+        meter.BoostShield();
+        Engine.Frame();
+        Assert.Equal(40f, meter.shieldCurrentEnergy);
+        Assert.True(shieldObj.activeSelf);
     }
 
     TipController Tips()
