@@ -121,7 +121,7 @@ public class CinematicEvent : MonoBehaviour {
             if (KillAllEnemies)
             {
                 //Get all enemies from places
-                enemies = Physics.OverlapSphere(Vector3.zero, 25f, layerMask);
+                enemies = Physics.OverlapSphere(transform.position, 25f, layerMask);
                 for (int i = 0; i < enemies.Length; i++)
                 {
                     if (enemies[i].gameObject.activeSelf)

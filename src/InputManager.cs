@@ -264,11 +264,17 @@ public class InputManager : MonoBehaviour {
 							touchPos2 = hit.point;
 						}
 					}else{
-						// A miss always writes the first finger's target and timer, even when the
-						// touch is the second finger.
-						clickTarget = nullVectorPoint;			// Here instead if you didn't really hit anything and so if you're holding space outside the map you
+						if(i == 0){
+							clickTarget = nullVectorPoint;			// Here instead if you didn't really hit anything and so if you're holding space outside the map you
+						}else{
+							clickTarget2 = nullVectorPoint;
+						}
 						if(! gravGun.gunInUse && !RefCollection.pMover.moving && !gravGun.pointertrigger){
-							holdTimer = holdLimit;
+							if(i == 0){
+								holdTimer = holdLimit;
+							}else{
+								holdTimer2 = holdLimit;
+							}
 						}
 					}
 				}
@@ -362,9 +368,11 @@ public class InputManager : MonoBehaviour {
 								clickTarget2 = nullVectorPoint;
 							}
 							if(! gravGun.gunInUse && !RefCollection.pMover.moving && !gravGun.pointertrigger){
-								// Even for the second finger a miss forces the first finger's
-								// timer.
-								holdTimer = holdLimit;
+								if(i == 0){
+									holdTimer = holdLimit;
+								}else{
+									holdTimer2 = holdLimit;
+								}
 							}
 						}
 					}

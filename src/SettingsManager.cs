@@ -504,10 +504,9 @@ public class SettingsManager : MonoBehaviour {
         iCloud = origCloud;
         saveFile = Application.persistentDataPath + "/settings.xml";
         if (File.Exists(saveFile)) {
-            string resetName = "settings";
             File.Delete(saveFile);
             CreateLoadSaveFile ();
-            mySettings = XmlParser.Read<Setting>(resetName, false, false);
+            mySettings = XmlParser.Read<Setting>(saveFile, false, false);
             Save();
         }
 	}

@@ -99,7 +99,7 @@ public class SoftFollow : MonoBehaviour {
 				curPos = Vector3.Lerp(curPos, normalPos + posOffset, m_Fov_Speed_Out*Time.deltaTime);
 
 		}
-		// After SetOffset, posOffset keeps easing toward newOffset on every step.
+		// After SetOffset, posOffset keeps easing toward newOffset on every step until ResetOffset.
 		if( changeOffset )
 			posOffset = Vector3.Lerp(posOffset, newOffset, offsetSpeed*Time.deltaTime);
 		FoV.transform.rotation = Quaternion.Euler(curAngle);
@@ -157,5 +157,6 @@ public class SoftFollow : MonoBehaviour {
 	public void ResetOffset() 
 	{
 		posOffset = Vector3.zero;	
+		changeOffset = false;
 	}
 }

@@ -82,7 +82,7 @@ public class TipController : MonoBehaviour {
 				
 			// Only the first Image and Text of a matching tip are kept; a later duplicate tip
 			// overwrites the slot.
-			tut_Icon[slot] = wordOutput[0].InnerText;
+			tut_Icon[slot] = wordOutput.Count > 0 ? wordOutput[0].InnerText : null;
 			tut_Text[slot] = sentenceOutput[0].InnerText;
 		}
 	}

@@ -210,6 +210,9 @@ public class CameraJobsTests : EngineTest
         follow.ReturnSpeed();
         Engine.Run(2);
         Near(Vector3.zero, follow.transform.position);
+        follow.ResetOffset();
+        Engine.Run(1);
+        Assert.Equal(Vector3.zero, follow.posOffset);
     }
 
     [Fact]

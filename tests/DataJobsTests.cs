@@ -74,8 +74,10 @@ public class DataJobsTests : EngineTest, System.IDisposable
         Assert.Equal(new[] { 1f, 1f, 0.5f, 2f, 2f, 1f, 5f }, Saved());
 
         music.volume = 0f;
+        set.settingsText = new TextAsset(set.settingsText.text.Replace("<orig>0.8", "<orig>0.7"));
         set.ResetAll();
         Assert.Equal(new[] { 1f, 1f, 0.8f, 2f, 2f, 0f, 5f }, Saved());
+        Assert.Contains("<orig>0.7</orig>", File.ReadAllText(SaveFile));
         Assert.Equal(0.8f, music.volume);
     }
 

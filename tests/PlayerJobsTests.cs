@@ -89,6 +89,7 @@ public class PlayerJobsTests : EngineTest
         ev.activs = new[] { door };
         ev.activDelay = new[] { 1.5f };
         GeneralEnemyController near = Enemy(5), far = Enemy(40);
+        near.transform.position = new Vector3(0, 0, 30);
         ev.SetPuppets = new[] { far };
         var crate = Add<Rigidbody>("crate");
         crate.gameObject.AddComponent<BoxCollider>();
@@ -258,7 +259,7 @@ public class PlayerJobsTests : EngineTest
         hud.tipText = hud.gameObject.AddComponent<Text>();
         hud.tipIcon = hud.gameObject.AddComponent<Image>();
         var tips = Add<TipController>("tips");
-        tips.tipID = new[] { "move", "shield" };
+        tips.tipID = new[] { "move", "shield", "gravgun" };
         return tips;
     }
 
@@ -291,6 +292,9 @@ public class PlayerJobsTests : EngineTest
         tips.RemoteHide();
         Engine.Run(0.22f);
         Assert.True(hud.tipBox.activeSelf && !a.shown);
+        tips.ShowTip("gravgun", a.gameObject, true);
+        Assert.Equal("Hold on a crate to lift it.", hud.tipText.text);
+        Assert.False(hud.tipIcon.enabled);
     }
 
     [Fact]
